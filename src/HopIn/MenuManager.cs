@@ -96,7 +96,7 @@ namespace HopIn
         /// <summary>
         /// Configured number for add acorns after video ad; one of that is choosen randomly
         /// </summary>
-        private List<int> acornsAfterVideoAd = new List<int>();
+        public List<int> acornsAfterVideoAd = new List<int>();
         /// <summary>
         /// Child of characterSprites from panelCharacters
         /// </summary>
@@ -182,6 +182,7 @@ namespace HopIn
                 txtLastScoreGame.gameObject.SetActive(false);
             }
             imgSound = iconSound.GetComponent<Image>();
+            animBestScoreEnd = imgBestScore.GetComponent<Animator>();
 
             // colorBestScoreEnd is assigned nowhere else, so this keeps its default RGB and forces
             // alpha: the result is opaque black (0, 0, 0, 255).
@@ -514,8 +515,7 @@ namespace HopIn
                 btnVideoAdd.SetActive(true);
                 //Random acorns(size of the array) according to configurations
                 int SizeAccornArray = Random.Range(0, acornsAfterVideoAd.Count);
-                // Random.Range(0, Count) is always a valid index. With an empty list it returns 0,
-                // and this indexing throws ArgumentOutOfRangeException.
+                // Random.Range(0, Count) is always a valid index of the list set in the scene.
                 AccornsToAdd = acornsAfterVideoAd[SizeAccornArray];
             }
             else

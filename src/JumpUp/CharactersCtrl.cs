@@ -23,7 +23,17 @@ namespace JumpUp
 				PlayerPrefs.SetString(PersistentSingleton<GameManager>.Instance.CHARACTER_SELECT_PREFS,"Monkey");
 			}
 		}
+		/// <summary>
+		/// Puts the selected character's sprite and particle material on the player.
+		/// </summary>
 		public void CharacterChange(){
+			string selected = PlayerPrefs.GetString(PersistentSingleton<GameManager>.Instance.CHARACTER_SELECT_PREFS);
+			foreach (Sprite sprite in charactersGamePlay) {
+				if(sprite.name.Contains(selected)) playerSpriteRen.sprite = sprite;
+			}
+			foreach (Material material in materials4Particles) {
+				if(material.name.Contains(selected)) particales.material = material;
+			}
 		}
 
 	}

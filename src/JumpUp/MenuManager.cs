@@ -95,6 +95,8 @@ public class MenuManager : PersistentSingleton<MenuManager>
 		{
 			if (menu.name == "PanelReward")
 				panelReward = menu.gameObject;
+			else if (menu.name == "BtnPause")
+				imagePauseIcon = menu.GetComponent<Image> ();
 		}
 
 		// Runs after both searches, so panelReward must be found by one of them or this throws.

@@ -85,13 +85,13 @@ namespace JumpUp
 		public void JumpRight ()
 		{
 			// Taps are ignored after game over or while paused.
-			if (!gameManager.IsGameOver && gameManager.PauseStatus == PauseStatus.UnPause)
+			if (!gameManager.IsGameOver && gameManager.PauseStatus == GameManager.Pause.Disable)
 				Jump (xShift);
 		}
 
 		public void JumpLeft ()
 		{
-			if (!gameManager.IsGameOver && gameManager.PauseStatus == PauseStatus.UnPause)
+			if (!gameManager.IsGameOver && gameManager.PauseStatus == GameManager.Pause.Disable)
 				Jump (-xShift);
 		}
 

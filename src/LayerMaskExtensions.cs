@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public static class LayerMaskExtensions
+{
+    /// <summary>
+    /// True where the layer's bit is set in the mask.
+    /// </summary>
+    public static bool ContainsLayer(this LayerMask mask, int layer)
+    {
+        return (mask.value & (1 << layer)) != 0;
+    }
+}

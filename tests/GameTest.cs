@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test is a new launch: the engine stand-in emptied, the host's build list given. It is driven
+/// with the host's typed commands, and fails on any fault the engine reports.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected GameTest()
+    {
+        Engine.Reset();
+        Scenes.Register();
+    }
+
+    /// <summary>Starts the game as the host does: Logo, then the main menu.</summary>
+    protected void Launch()
+    {
+        Engine.Boot();
+        Engine.Frames(2);
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (var c in commands) Program.Execute(c);
+    }
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
+    protected static GameObject Find(string name) => GameObject.Find(name);
+    protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
+    protected static bool Shown(string name) => Find(name) != null;
+    protected static int Pref(string key) => PlayerPrefs.GetInt(key);
+
+    /// <summary>What was told to the host since the mark, e.g. "sound: bgm_mainmenu".</summary>
+    protected static int Mark() => Engine.Log.Count;
+    protected static string[] Since(int mark) => Engine.Log.Skip(mark).ToArray();
+
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Log.Where(l => l.StartsWith("error")));
+    }
+}

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static void HopIn() { MainCamera(); }
+    static void HopIn() { MainCamera(); Obj("PlayService").AddComponent<PlayserviceSupport>(); }
 
-    static void JumpUp() { MainCamera(); }
+    static void JumpUp() { MainCamera(); Obj("PlayService").AddComponent<PlayserviceSupport>(); }
 
-    static void DoneFall() { MainCamera(); }
+    static void DoneFall() { MainCamera(); Obj("PlayService").AddComponent<PlayserviceSupport>(); }
 }

@@ -47,6 +47,7 @@ public static class Program
     public static void Execute(string line)
     {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        int scenes = Engine.Log.Count(l => l.StartsWith("scene"));
         switch (w[0])
         {
             case "click":
@@ -87,6 +88,8 @@ public static class Program
             default:
                 throw new Exception("unknown command; type help");
         }
+        // A scene that has just loaded starts before it is shown.
+        if (Engine.Log.Count(l => l.StartsWith("scene")) != scenes) Engine.Frames(1);
     }
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new Exception("no active object named " + name);

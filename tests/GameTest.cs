@@ -43,6 +43,6 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
-        Assert.Empty(Engine.Log.Where(l => l.StartsWith("error")));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("error"));
     }
 }

@@ -2,8 +2,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static void HopIn() { MainCamera(); Obj("PlayService").AddComponent<PlayserviceSupport>(); }
-
     static void JumpUp() { MainCamera(); Obj("PlayService").AddComponent<PlayserviceSupport>(); }
 
     static void DoneFall() { MainCamera(); Obj("PlayService").AddComponent<PlayserviceSupport>(); }

@@ -355,6 +355,8 @@ namespace HopIn
             animHurtsEff.SetBool("IsHurt", true);
             //Play sfx
             AudioManager.instance.PlayGameOver();
+            if (OnGameOver != null)
+                OnGameOver();
             //Wait a little and load main menu
             Invoke("GoMainMenu", 1f);
         }
@@ -384,6 +386,8 @@ namespace HopIn
             // The trigger's parent must carry a Circle component.
             circle.Hide();
             circle.CirleColorChange();
+            if (OnScoreUp != null)
+                OnScoreUp(scoresToAdd, circleObj);
 
             //the ball is ready to move again
             BallFlyTo = Direction.None;

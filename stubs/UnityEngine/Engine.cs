@@ -34,6 +34,9 @@ namespace UnityEngine
         public static event Action<string> Output;
         public static bool QuitRequested { get; internal set; }
         public static string PrefsFile { get; set; }
+        /// <summary>The project's script execution order, as the host sets it: lower runs first, 0 by default.</summary>
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+        static int Order(Component c) => ExecutionOrder.TryGetValue(c.GetType(), out int o) ? o : 0;
 
         internal static IEnumerable<GameObject> Live => objects.Where(g => !g.destroyed).ToList();
         internal static IEnumerable<string> SceneNames => buildList.Select(s => s.name);
@@ -52,7 +55,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
-            objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); resources.Clear(); buildList.Clear();
+            objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); resources.Clear(); buildList.Clear(); ExecutionOrder.Clear();
             DG.Tweening.DOTween.KillAll(false);
             Log.Clear(); pendingScene = null; ActiveScene = -1; QuitRequested = false; suspended = 0; fixedTime = 0;
             Time.Reset(); Input.Clear(); PlayerPrefs.DeleteAll(); PrefsFile = null;
@@ -137,7 +140,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.isActiveAndEnabled).ToList();
+            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.isActiveAndEnabled).OrderBy(Order).ToList();
 
         static void Call(MonoBehaviour b, string message) { if (b.isActiveAndEnabled) Send(b, message); }
 
@@ -177,9 +180,8 @@ namespace UnityEngine
 
         static void Wake(List<GameObject> gos)
         {
-            foreach (var g in gos)
-                foreach (var b in g.components.OfType<Behaviour>().ToList())
-                    if (!b.destroyed && g.activeInHierarchy) WakeOne(b);
+            foreach (var b in gos.SelectMany(g => g.components.OfType<Behaviour>()).OrderBy(Order).ToList())
+                if (!b.destroyed && b.gameObject.activeInHierarchy) WakeOne(b);
         }
 
         static void WakeOne(Behaviour b)

@@ -104,7 +104,18 @@ namespace UnityEngine
             return default;
         }
 
-        public static GameObject Find(string name) => Engine.Live.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+        /// <summary>An active object by name, or by a path of names such as "Parent/Child".</summary>
+        public static GameObject Find(string name)
+        {
+            var path = name.Split('/');
+            foreach (var g in Engine.Live.Where(g => g.activeInHierarchy && g.name == path[0]))
+            {
+                Transform t = g.transform;
+                for (int i = 1; i < path.Length && t != null; i++) t = t.Find(path[i]);
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
     }
 
     public class Component : Object

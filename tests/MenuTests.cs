@@ -48,8 +48,8 @@ public class MenuTests : GameTest
         Assert.False(PlayerPrefsX.GetBool("IsSoundOn", true));
         Assert.False(Music.isPlaying);
         int mark = Mark();
+        Do("click BtnTip", "click BtnBack", "click BtnStageSelect", "click BtnBack");
         StartRun();
-        Lose();
         Assert.DoesNotContain(Since(mark), l => l.StartsWith("sound: bgm"));
         Assert.False(Music.isPlaying);
     }

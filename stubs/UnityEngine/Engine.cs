@@ -115,6 +115,7 @@ namespace UnityEngine
         public static void Step()
         {
             Time.BeginFrame(FrameTime);
+            foreach (var b in Behaviours()) if (!b.started) { b.started = true; Send(b, "Start"); }
             fixedTime += Time.deltaTime;
             while (fixedTime >= Time.fixedDeltaTime && Time.timeScale > 0)
             {

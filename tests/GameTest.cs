@@ -26,6 +26,25 @@ public abstract class GameTest : IDisposable
         Engine.Frames(2);
     }
 
+    /// <summary>A random run whose first drawn game is the given one (HopIn or JumpUp).</summary>
+    protected void EnterRun(string game)
+    {
+        Launch();
+        Do("click BtnPlay", "wait 1");
+        PlayerPrefs.SetInt(MainMenuGameManager.SAVE_GAMETIPSTAGEINDEX, game == "HopIn" ? 0 : 1);
+        Do("click BtnGo");
+        Assert.Equal(game, Scene);
+    }
+
+    /// <summary>A stage opened earlier, played from stage select.</summary>
+    protected void EnterStage(string game)
+    {
+        PlayerPrefsX.SetBool("IsOpenedStage_" + game, true);
+        Launch();
+        Do("click BtnStageSelect", "click Stage_" + game);
+        Assert.Equal(game, Scene);
+    }
+
     protected static void Do(params string[] commands)
     {
         foreach (var c in commands) Program.Execute(c);

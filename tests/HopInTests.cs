@@ -10,30 +10,13 @@ public class HopInTests : GameTest
     static GameObject Player => Find("Player");
     static Transform Circle1 => Find("Circle1").transform;
 
-    /// <summary>A random run whose drawn game is HopIn.</summary>
-    void EnterRun()
-    {
-        Launch();
-        Do("click BtnPlay", "wait 1");
-        PlayerPrefs.SetInt(Game.SAVE_GAMETIPSTAGEINDEX, 0);
-        Do("click BtnGo");
-        Assert.Equal("HopIn", Scene);
-    }
-
-    void EnterStage()
-    {
-        PlayerPrefsX.SetBool("IsOpenedStage_HopIn", true);
-        Launch();
-        Do("click BtnStageSelect", "click Stage_HopIn");
-    }
-
     static void Cross(int circle) => Do($"contact Player Circle{circle}/UnderCircle", $"contact Player Circle{circle}/AboveCircle");
 
     [Fact]
     public void StartPutsThePlayerDeltaLeftOfTheCameraAndCountsDown()
     {
         PlayerPrefs.SetInt(Game.SAVE_BESTSCORE, 9);
-        EnterRun();
+        EnterRun("HopIn");
         Assert.Equal(3f, GameManager.instance.Delta, 3);
         Assert.Equal(Find("Main Camera").transform.position.x - 3f, Player.transform.position.x, 3);
         Assert.True(Shown("TapToJump"));
@@ -46,7 +29,7 @@ public class HopInTests : GameTest
     public void StageModeShowsTheScoreAndTheStageBestWithoutLast()
     {
         PlayerPrefs.SetInt(Game.SAVE_STAGEBESTSCORE + "HopIn", 4);
-        EnterStage();
+        EnterStage("HopIn");
         Assert.Equal("0", TextOf("Score"));
         Assert.Equal("Best: 4", TextOf("BestScoreGame"));
         Assert.False(Shown("LastScoreGame"));
@@ -55,7 +38,7 @@ public class HopInTests : GameTest
     [Fact]
     public void AHopSetsTheVelocityTiltsPlaysAndHidesTapToJump()
     {
-        EnterRun();
+        EnterRun("HopIn");
         int mark = Mark();
         Do("key Space");
         var body = Player.GetComponent<Rigidbody2D>();
@@ -73,7 +56,7 @@ public class HopInTests : GameTest
     [Fact]
     public void CrossingACircleScoresOnceAndHidesAndRecoloursIt()
     {
-        EnterRun();
+        EnterRun("HopIn");
         int mark = Mark();
         Do("contact Player Circle1/UnderCircle", "contact Player Circle1/UnderCircle");
         Assert.Equal("5", TextOf("Score"));
@@ -89,7 +72,7 @@ public class HopInTests : GameTest
     [Fact]
     public void AfterTheCirclesLowerPartInputWaitsForTheNextCrossing()
     {
-        EnterRun();
+        EnterRun("HopIn");
         int mark = Mark();
         Do("contact Player Circle1/\u0421irclePartDown", "key Space");
         Assert.Contains("sound: soundBounce", Since(mark));
@@ -103,7 +86,7 @@ public class HopInTests : GameTest
     [Fact]
     public void AnAcornIsHiddenScoresAndIsSaved()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player Acorn1");
         Assert.False(Shown("Acorn1"));
         Assert.Equal("4", TextOf("Score"));
@@ -113,7 +96,7 @@ public class HopInTests : GameTest
     [Fact]
     public void TheLoopTriggerMovesTheItemsAheadAndShowsUsedOnesAgain()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player Acorn1");
         Cross(1);
         Do("contact Player LoopColliderItems");
@@ -126,7 +109,7 @@ public class HopInTests : GameTest
     [Fact]
     public void TheCameraEdgeEndsTheGameAndASecondLaterTheLoseRoute()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player Acorn1");
         int mark = Mark();
         Do("contact Player CameraEdge");
@@ -148,7 +131,7 @@ public class HopInTests : GameTest
     [Fact]
     public void AColliderNamedLineEndsTheGame()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player BottomLine");
         Assert.True(GameManager.instance.IsGameOver);
     }
@@ -156,7 +139,7 @@ public class HopInTests : GameTest
     [Fact]
     public void TheLastPointOfARunWins()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player Acorn1", "contact Player Acorn2");
         Cross(1);
         Cross(2);
@@ -170,7 +153,7 @@ public class HopInTests : GameTest
     public void AcornsUnlockCharactersAtGameOverWhichCanThenBeChosen()
     {
         PlayerPrefs.SetInt("acorns", 250);
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player CameraEdge");
         Assert.Equal(50, Pref("acorns"));
         Assert.True(Shown("BtnNewCharacter"));
@@ -191,7 +174,7 @@ public class HopInTests : GameTest
     public void TheMovedEyeCentresOnACrossingHidesAtGameOverAndReturnsOnRestart()
     {
         PlayerPrefs.SetString("SelectedCharacter", "MovedEye");
-        EnterRun();
+        EnterRun("HopIn");
         var eye = Player.transform.Find("Eye");
         Assert.True(eye.gameObject.activeSelf);
         Assert.Equal("MovedEye", Player.GetComponent<SpriteRenderer>().sprite.name);
@@ -208,7 +191,7 @@ public class HopInTests : GameTest
     [Fact]
     public void RestartPutsTheScorePlayerAndItemsBack()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Do("contact Player Acorn1", "contact Player LoopColliderItems", "key Space", "wait 0.3", "contact Player CameraEdge", "click BtnPlay");
         Assert.True(Shown("PanelGamePlay"));
         Assert.True(Shown("TapToJump"));
@@ -223,7 +206,7 @@ public class HopInTests : GameTest
     [Fact]
     public void NoVideoOfferWithoutAnAdAndALoadedAdsRewardAddsTheOfferedAcorns()
     {
-        EnterRun();
+        EnterRun("HopIn");
         UnityEngine.Random.InitState(3);
         for (int i = 0; i < 6; i++)
         {
@@ -249,7 +232,7 @@ public class HopInTests : GameTest
     [Fact]
     public void FavoriteOpensItsPageAndSoundSwapsTheIcon()
     {
-        EnterRun();
+        EnterRun("HopIn");
         Assert.Equal("IconSoundOn", Find("BtnSound").GetComponent<Image>().sprite.name);
         Do("click BtnSound");
         Assert.Equal("IconSoundOff", Find("BtnSound").GetComponent<Image>().sprite.name);

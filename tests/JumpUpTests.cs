@@ -12,29 +12,12 @@ public class JumpUpTests : GameTest
     static Transform Camera => Find("Main Camera").transform;
     static Transform[] ActiveBlocks => Find("Pool").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
 
-    /// <summary>A random run whose drawn game is JumpUp.</summary>
-    void EnterRun()
-    {
-        Launch();
-        Do("click BtnPlay", "wait 1");
-        PlayerPrefs.SetInt(Game.SAVE_GAMETIPSTAGEINDEX, 1);
-        Do("click BtnGo");
-        Assert.Equal("JumpUp", Scene);
-    }
-
-    void EnterStage()
-    {
-        PlayerPrefsX.SetBool("IsOpenedStage_JumpUp", true);
-        Launch();
-        Do("click BtnStageSelect", "click Stage_JumpUp");
-    }
-
     [Fact]
     public void StartPlacesThePlayerAndOneBlockAndShowsTheCountdown()
     {
         PlayerPrefs.SetInt(Game.SAVE_LASTSCORE, 3);
         PlayerPrefs.SetInt("CoinsAmount", 40);
-        EnterRun();
+        EnterRun("JumpUp");
         Assert.Equal(2f, Manager.DeltaInit, 3);
         Assert.Equal(Camera.position.y - 2f, Player.transform.position.y, 1);
         var block = Assert.Single(ActiveBlocks);
@@ -50,7 +33,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void StageModeShowsTheScoreWithoutLast()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         Assert.Equal("0", TextOf("TextScore"));
         Assert.False(Shown("TextLast"));
     }
@@ -58,7 +41,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void KeysAndTouchesJumpLeftOrRightAndTheCameraFollowsFromTheSecond()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         var body = Player.GetComponent<Rigidbody2D>();
         int mark = Mark();
         Do("key A");
@@ -85,7 +68,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void ACoinScoresHidesAndComesBackHigherUpOrOnRestart()
     {
-        EnterRun();
+        EnterRun("JumpUp");
         int mark = Mark();
         Do("contact Player Coin1");
         Assert.Equal("4", TextOf("TextScore"));
@@ -103,7 +86,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void TheLastCoinOfARunWins()
     {
-        EnterRun();
+        EnterRun("JumpUp");
         Game.nClearCount = 1;
         Do("contact Player Coin1");
         Assert.Equal("OneMoreChance", Scene);
@@ -114,7 +97,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void TheCloudLineMovesTheLowestCloudAboveTheHighest()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         float line = Find("CloudCollide").transform.position.y;
         Do("contact Player CloudCollide");
         Assert.Equal(2f + 8f + 4f, Find("Cloud1").transform.position.y, 2);
@@ -124,7 +107,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void TheObstacleLineAddsBlocksByHeightUpToThree()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         float line = Find("ObstaclesCollide").transform.position.y;
         Do("contact Player ObstaclesCollide");
         Assert.Equal(line + 4f, Find("ObstaclesCollide").transform.position.y, 2);
@@ -139,7 +122,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void HighUpTheBlocksAreHard()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         Manager.Height = 71;
         Player.transform.position = new Vector3(0, 5f, 0);
         Do("contact Player ObstaclesCollide");
@@ -151,7 +134,7 @@ public class JumpUpTests : GameTest
     [InlineData("EnemyX")]
     public void AnEnemyOrTheBottomEndsTheGameAndASecondLaterTheLoseRoute(string what)
     {
-        EnterRun();
+        EnterRun("JumpUp");
         int mark = Mark();
         Do("contact Player " + what);
         Assert.True(Manager.IsGameOver);
@@ -168,7 +151,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void PauseStopsTimeAndJumpsUntilPlayedAgain()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         Do("click BtnPause");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("IconPlay", Find("BtnPause").GetComponent<Image>().sprite.name);
@@ -184,7 +167,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void TheSoundButtonSwitchesTheFlagVolumesAndIcon()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         Do("click BtnCharacter", "click BtnCloseMenuCharacters");
         Assert.Equal("IconSoundOn", Find("BtnSound").GetComponent<Image>().sprite.name);
         Do("click BtnSound");
@@ -201,7 +184,7 @@ public class JumpUpTests : GameTest
     public void CharactersUnlockByCoinsAndTheSelectedOneIsOnThePlayer()
     {
         PlayerPrefs.SetInt("CoinsAmount", 100);
-        EnterStage();
+        EnterStage("JumpUp");
         Do("click BtnCharacter");
         Assert.Equal("Panda_InColor", Find("BtnPanda/Panda").GetComponent<Image>().sprite.name);
         Assert.Equal("Fox_White", Find("BtnFox/Fox").GetComponent<Image>().sprite.name);
@@ -219,7 +202,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void TheDefaultCharacterIsOnThePlayerAtStart()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         Assert.Equal("Monkey", PlayerPrefs.GetString("CharacterSelect"));
         Assert.Equal("MonkeyTail", Find("Player/ParticleSystem").GetComponent<ParticleSystemRenderer>().material.name);
     }
@@ -227,7 +210,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void MoveXTurnsOnlyAtACloudOnItsHeadingSide()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         var enemy = ActiveBlocks[0].Find("EnemyX");
         Do("contact " + ActiveBlocks[0].name + "/EnemyX Cloud1");
         Assert.Equal(MoveX.Direction.ToRight, enemy.GetComponent<MoveX>().objDirection);
@@ -244,7 +227,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void MoveYGoesBetweenItsStartAndItsEndLimit()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         var enemy = ActiveBlocks[0].Find("EnemyY");
         float low = float.MaxValue, high = float.MinValue;
         for (int i = 0; i < 300; i++)
@@ -260,7 +243,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void TheMiddleAndHardObstaclesFollowTheirPathSwingAndCircle()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         Manager.Height = 7;
         Do("contact Player ObstaclesCollide");
         var middle = ActiveBlocks.First(b => b.name.StartsWith("BlockMiddle"));
@@ -287,7 +270,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void AnObstaclesSoundFadesWithDistanceAndIsSilentWhenOffPausedOrOver()
     {
-        EnterStage();
+        EnterStage("JumpUp");
         var enemy = ActiveBlocks[0].Find("EnemyX");
         var source = enemy.GetComponent<AudioSource>();
         Player.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -309,7 +292,7 @@ public class JumpUpTests : GameTest
     [Fact]
     public void RestartPutsTheRunBack()
     {
-        EnterRun();
+        EnterRun("JumpUp");
         Do("key A", "wait 0.5", "contact Player Coin1", "contact Player ObstaclesCollide", "contact Player CloudCollide", "click BtnCharacter", "click BtnCloseMenuCharacters");
         Assert.True(Shown("MenuEnd"));
         Do("click BtnPlay");
@@ -327,7 +310,7 @@ public class JumpUpTests : GameTest
     public void ReviveEndMenuAndVideoRewardCoins()
     {
         PlayerPrefs.SetInt("CoinsAmount", 5);
-        EnterStage();
+        EnterStage("JumpUp");
         var menu = JumpUp.MenuManager.Instance;
         Do("contact Player Coin1", "contact Player EnemyX");
         menu.OnReviveCall();

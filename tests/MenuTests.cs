@@ -20,12 +20,6 @@ public class MenuTests : GameTest
 
     static void StartRun() => Do("click BtnPlay", "wait 1", "click BtnGo");
 
-    static void OpenStage(string stage)
-    {
-        PlayerPrefsX.SetBool("IsOpenedStage_" + stage, true);
-        Do("click BtnStageSelect", "click Stage_" + stage);
-    }
-
     [Fact]
     public void LaunchGoesFromLogoToMainMenuWithTenHeartsAndMusic()
     {
@@ -351,8 +345,7 @@ public class MenuTests : GameTest
     [Fact]
     public void ALossInStageModeSubmitsTheStageBestAndRetryReloadsItFree()
     {
-        Launch();
-        OpenStage("HopIn");
+        EnterStage("HopIn");
         PlayerPrefs.SetInt(Game.SAVE_STAGEBESTSCORE + "HopIn", 6);
         Lose();
         Assert.Equal("GameOver", Scene);
@@ -375,7 +368,8 @@ public class MenuTests : GameTest
         Game.BestScore = 5;
         Game.BestScore = 3;
         Assert.Equal(5, Game.BestScore);
-        OpenStage("JumpUp");
+        PlayerPrefsX.SetBool("IsOpenedStage_JumpUp", true);
+        Do("click BtnStageSelect", "click Stage_JumpUp");
         Assert.Equal(0, Game.BestScore);
         Game.BestScore = 2;
         Assert.Equal(2, Pref(Game.SAVE_STAGEBESTSCORE + "JumpUp"));

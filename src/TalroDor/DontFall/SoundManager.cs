@@ -41,6 +41,9 @@ namespace TalroDor.DontFall {
 
 		IEnumerator PlayGameOver(Action onCompleted)
 		{
+			if (audioSource == null) {
+				audioSource = GetComponent<AudioSource> ();
+			}
 			audioSource.Stop ();
 			audioSource.pitch = 1f;
 			if(PlayerPrefsX.GetBool ("IsSoundOn", true))

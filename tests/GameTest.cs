@@ -45,6 +45,14 @@ public abstract class GameTest : IDisposable
         Assert.Equal(game, Scene);
     }
 
+    /// <summary>Lays out a scene of its own, as the host lays out its scenes, and starts it.</summary>
+    protected static void Play(Action layout)
+    {
+        Engine.SetBuildList(("Test", layout));
+        Engine.Boot();
+        Engine.Frames(1);
+    }
+
     protected static void Do(params string[] commands)
     {
         foreach (var c in commands) Program.Execute(c);

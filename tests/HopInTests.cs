@@ -198,7 +198,10 @@ public class HopInTests : GameTest
         Assert.Equal("5", TextOf("Score"));
         Assert.False(GameManager.instance.IsGameOver);
         Assert.Equal(0f, Find("LoopItems").transform.position.x, 3);
-        Assert.Equal(Find("Main Camera").transform.position.x - 3f, Player.transform.position.x, 3);
+        float cameraX = Find("Main Camera").transform.position.x;
+        Assert.True(cameraX > 0.1f);
+        Assert.Equal(cameraX - 3f, Player.transform.position.x, 3);
+        Assert.Equal(cameraX, Find("Background1").transform.position.x, 3);
         Assert.True(Player.GetComponent<SpriteRenderer>().enabled);
         Assert.True(Player.GetComponent<CircleCollider2D>().enabled);
     }

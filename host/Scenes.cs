@@ -48,17 +48,15 @@ public static partial class Scenes
 
     static Button Btn(string name, Transform parent, UnityAction click)
     {
-        var g = Ui(name, parent);
-        g.AddComponent<Image>().sprite = new Sprite(name);
-        var b = g.AddComponent<Button>();
+        var b = Picture(name, parent).gameObject.AddComponent<Button>();
         b.onClick.AddListener(click);
         return b;
     }
 
-    static Camera MainCamera(float x = 0, float y = 0, float z = -10)
+    static Camera MainCamera()
     {
-        var g = Obj("Main Camera", null, x, y);
-        g.transform.position = new Vector3(x, y, z);
+        var g = Obj("Main Camera");
+        g.transform.position = new Vector3(0, 0, -10);
         g.tag = "MainCamera";
         return g.AddComponent<Camera>();
     }

@@ -115,7 +115,7 @@ namespace UnityEngine
         public static void Step()
         {
             Time.BeginFrame(FrameTime);
-            foreach (var b in Behaviours()) if (!b.started) { b.started = true; Send(b, "Start"); }
+            StartPending(Behaviours());
             fixedTime += Time.deltaTime;
             while (fixedTime >= Time.fixedDeltaTime && Time.timeScale > 0)
             {
@@ -123,8 +123,8 @@ namespace UnityEngine
                 foreach (var b in Behaviours().Where(b => b.started)) Call(b, "FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
             }
-            var list = Behaviours().ToList();
-            foreach (var b in list) if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
+            var list = Behaviours();
+            StartPending(list);
             foreach (var b in list) if (b.started) Call(b, "Update");
             RunInvokes();
             RunCoroutines();
@@ -140,8 +140,14 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() =>
+        static List<MonoBehaviour> Behaviours() =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.isActiveAndEnabled).OrderBy(Order).ToList();
+
+        /// <summary>Start, once, for each behaviour still enabled on an active object that has not started.</summary>
+        static void StartPending(List<MonoBehaviour> list)
+        {
+            foreach (var b in list) if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
+        }
 
         static void Call(MonoBehaviour b, string message) { if (b.isActiveAndEnabled) Send(b, message); }
 

@@ -29,7 +29,7 @@ public class DontFallTests : GameTest
         Assert.True(FindObjectOfGameManager().isStarted);
         Assert.Equal("Best: 8", TextOf("Best"));
         Assert.False(Shown("Last"));
-        var heights = Enumerable.Range(0, 59).Select(_ => { Engine.Frames(1); return Ball.transform.position.y; }).ToList();
+        var heights = Sample(59, () => Ball.transform.position.y);
         Assert.Equal(3f - (3f + 2f - 1f / 3f) * 0.25f, heights[13], 2);
         Assert.Equal(-2f + 1f / 3f, heights.Min(), 2);
         Assert.Equal(3f, heights.Last(), 2);
@@ -59,9 +59,7 @@ public class DontFallTests : GameTest
     public void EachLandingOnAPlatformGivesAPointWithARisingPitch()
     {
         EnterStage("DoneFall");
-        int mark = Mark();
-        Do("wait 0.5");
-        Assert.Contains("sound: audioClipPoint", Since(mark));
+        Assert.Contains("sound: audioClipPoint", Told("wait 0.5"));
         Assert.Equal(Mathf.Pow(1.6f, 1f / 12f), Sound.pitch, 4);
         Do("wait 1");
         Assert.Equal(Mathf.Pow(1.6f, 2f / 12f), Sound.pitch, 4);
@@ -126,9 +124,7 @@ public class DontFallTests : GameTest
     public void TheLeaderboardButtonPrintsItsNotice()
     {
         EnterStage("DoneFall");
-        int mark = Mark();
-        Do("click ButtonLeaderboard");
-        Assert.Contains(Since(mark), l => l.StartsWith("log: OnClickedOpenLeaderboard : works only on mobile"));
+        Assert.Contains(Told("click ButtonLeaderboard"), l => l.StartsWith("log: OnClickedOpenLeaderboard : works only on mobile"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -67,6 +68,18 @@ public abstract class GameTest : IDisposable
     /// <summary>What was told to the host since the mark, e.g. "sound: bgm_mainmenu".</summary>
     protected static int Mark() => Engine.Log.Count;
     protected static string[] Since(int mark) => Engine.Log.Skip(mark).ToArray();
+
+    /// <summary>Runs the commands and gives what was told to the host meanwhile.</summary>
+    protected static string[] Told(params string[] commands)
+    {
+        int mark = Mark();
+        Do(commands);
+        return Since(mark);
+    }
+
+    /// <summary>A value read after each of that many frames.</summary>
+    protected static List<float> Sample(int frames, Func<float> value) =>
+        Enumerable.Range(0, frames).Select(_ => { Engine.Frames(1); return value(); }).ToList();
 
     public void Dispose()
     {

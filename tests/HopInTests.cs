@@ -73,14 +73,11 @@ public class HopInTests : GameTest
     public void AfterTheCirclesLowerPartInputWaitsForTheNextCrossing()
     {
         EnterRun("HopIn");
-        int mark = Mark();
-        Do("contact Player Circle1/\u0421irclePartDown", "key Space");
-        Assert.Contains("sound: soundBounce", Since(mark));
-        Assert.DoesNotContain("sound: soundHop", Since(mark));
+        var told = Told("contact Player Circle1/\u0421irclePartDown", "key Space");
+        Assert.Contains("sound: soundBounce", told);
+        Assert.DoesNotContain("sound: soundHop", told);
         Cross(2);
-        mark = Mark();
-        Do("key Space");
-        Assert.Contains("sound: soundHop", Since(mark));
+        Assert.Contains("sound: soundHop", Told("key Space"));
     }
 
     [Fact]
@@ -120,7 +117,7 @@ public class HopInTests : GameTest
         Assert.Contains("sound: soundGameOver", Since(mark));
         Assert.True(Shown("PanelEnd"));
         Assert.False(Shown("PanelGamePlay"));
-        var heights = Enumerable.Range(0, 5).Select(_ => { Engine.Frames(1); return Find("Main Camera").transform.position.y; }).ToList();
+        var heights = Sample(5, () => Find("Main Camera").transform.position.y);
         Assert.Contains(heights, y => y != 0f);
         Do("wait 1");
         Assert.Equal("OneMoreChance", Scene);
@@ -240,8 +237,6 @@ public class HopInTests : GameTest
         Do("click BtnSound");
         Assert.Equal("IconSoundOff", Find("BtnSound").GetComponent<Image>().sprite.name);
         Do("contact Player CameraEdge");
-        int mark = Mark();
-        Do("click BtnFavorite");
-        Assert.Contains("url: https://studio.example/favorite", Since(mark));
+        Assert.Contains("url: https://studio.example/favorite", Told("click BtnFavorite"));
     }
 }

@@ -229,15 +229,9 @@ public class JumpUpTests : GameTest
     {
         EnterStage("JumpUp");
         var enemy = ActiveBlocks[0].Find("EnemyY");
-        float low = float.MaxValue, high = float.MinValue;
-        for (int i = 0; i < 300; i++)
-        {
-            Engine.Frames(1);
-            low = Mathf.Min(low, enemy.localPosition.y);
-            high = Mathf.Max(high, enemy.localPosition.y);
-        }
-        Assert.InRange(low, -1.2f, -0.8f);
-        Assert.InRange(high, 0.8f, 1.2f);
+        var heights = Sample(300, () => enemy.localPosition.y);
+        Assert.InRange(heights.Min(), -1.2f, -0.8f);
+        Assert.InRange(heights.Max(), 0.8f, 1.2f);
     }
 
     [Fact]

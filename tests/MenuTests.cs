@@ -187,9 +187,7 @@ public class MenuTests : GameTest
         Assert.True(Shown("OneButton"));
         Assert.False(Shown("TwoButton"));
         Assert.Matches("^(3:00|2:59)$", TextOf("HeartTime"));
-        int mark = Mark();
-        Do("click BtnHeartCharge");
-        Assert.Contains("billing: purchase heart100", Since(mark));
+        Assert.Contains("billing: purchase heart100", Told("click BtnHeartCharge"));
         Do("click BtnMainMenu");
         Assert.Equal("MainMenu", Scene);
     }
@@ -216,9 +214,7 @@ public class MenuTests : GameTest
         Do("click BtnNo", "click BtnPlay");
         Assert.Equal("0", TextOf("HeartValue"));
         Assert.Equal("Ticket is insufficient. Do you want to buy tickets?", TextOf("DialogText"));
-        int mark = Mark();
-        Do("click BtnYes");
-        Assert.Contains("billing: purchase heart100", Since(mark));
+        Assert.Contains("billing: purchase heart100", Told("click BtnYes"));
         Assert.Equal(0, Pref(Game.SAVE_HEARTVALUE));
         Assert.Equal("MainMenu", Scene);
     }
@@ -291,9 +287,7 @@ public class MenuTests : GameTest
         Assert.Equal(20, Pref(Game.SAVE_DIA));
         Do("click BtnOk");
         Assert.False(Shown("Message"));
-        int mark = Mark();
-        Do("click BtnDiaCharge");
-        Assert.Contains("billing: purchase diamond100", Since(mark));
+        Assert.Contains("billing: purchase diamond100", Told("click BtnDiaCharge"));
         Do("click BtnBack");
         Assert.Equal("MainMenu", Scene);
     }
@@ -321,9 +315,7 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt(Game.SAVE_DIA, 30);
         Launch();
         Do("click BtnStageSelect", "click Stage_HopIn", "click BtnBack");
-        int mark = Mark();
-        Do("click BtnArchive");
-        Assert.Contains("play: achievements: YOUR_ACHIEVEMENT_ID_HOPIN", Since(mark));
+        Assert.Contains("play: achievements: YOUR_ACHIEVEMENT_ID_HOPIN", Told("click BtnArchive"));
     }
 
     [Fact]

@@ -37,8 +37,8 @@ public static partial class Scenes
         moveX.objDirection = MoveX.Direction.ToRight;
         if (level == "Light")
         {
-            var moveY = Obj("EnemyY", block.transform, 1f, -1f).AddComponent<MoveY>();
-            moveY.endLimit = Obj("EndLimit", block.transform, 1f, 1f);
+            var moveY = Obj("EnemyY", block.transform, 1f, 1f).AddComponent<MoveY>();
+            moveY.endLimit = Obj("EndLimit", block.transform, 1f, -1f);
         }
         else if (level == "Middle")
         {

@@ -24,7 +24,7 @@ public class FloorController : MonoBehaviour
 
 	void Start () 
 	{
-		CreateTrap();
+		Invoke("CreateTrap", 0f);
 	}
 
 	/// <summary>

@@ -79,11 +79,11 @@ public class MainMenu : MonoBehaviour {
         if(MainMenuPurchase.Instance == null) {
             GameObject purchase = (GameObject)Instantiate(this.purchase.gameObject);
             DontDestroyOnLoad((GameObject)purchase);
-            // The purchase object is told about this menu's text fields only when it is first
-            // created; later menu instances do not rebind it.
-            MainMenuPurchase.Instance.heartValue = heartValue;
-            MainMenuPurchase.Instance.diaValue = diaValue;
         }
+        // The purchase object is told about this menu's text fields on every visit, as the other
+        // screens point it at their own.
+        MainMenuPurchase.Instance.heartValue = heartValue;
+        MainMenuPurchase.Instance.diaValue = diaValue;
         MainMenuBGMControll.Play_BGM_MainMenu();
     }
 

@@ -161,6 +161,7 @@ public class MainMenuGameOver : MonoBehaviour {
         }
         else {
             PlayerPrefs.SetInt(MainMenuGameManager.SAVE_LASTSCORE, 0);
+            MainMenuBGMControll.Play_BGM_GamePlay();
             UnityEngine.SceneManagement.SceneManager.LoadScene(PlayerPrefs.GetString(MainMenuGameManager.SAVE_PREVPLAYEDGAME));
         }
     }

@@ -168,10 +168,11 @@ public class HopInTests : GameTest
     }
 
     [Fact]
-    public void TheMovedEyeCentresOnACrossingHidesAtGameOverAndReturnsOnRestart()
+    public void TheMovedEyeCentresOnACrossingHidesAtGameOverReturnsOnRestartAndLeavesNoHandlerOnceAnotherIsChosen()
     {
         PlayerPrefs.SetString("SelectedCharacter", "MovedEye");
-        EnterRun("HopIn");
+        PlayerPrefs.SetInt("acorns", 250);
+        EnterStage("HopIn");
         var eye = Player.transform.Find("Eye");
         Assert.True(eye.gameObject.activeSelf);
         Assert.Equal("MovedEye", Player.GetComponent<SpriteRenderer>().sprite.name);
@@ -183,6 +184,9 @@ public class HopInTests : GameTest
         Assert.False(eye.gameObject.activeSelf);
         Do("click BtnPlay");
         Assert.True(eye.gameObject.activeSelf);
+        Do("contact Player CameraEdge", "click BtnCharacters", "click CharFox", "wait 1.1", "click BtnRetry");
+        Do("contact Player CameraEdge", "click BtnPlay");
+        Assert.False(Player.transform.Find("Eye").gameObject.activeSelf);
     }
 
     [Fact]
@@ -230,12 +234,16 @@ public class HopInTests : GameTest
     }
 
     [Fact]
-    public void FavoriteOpensItsPageAndSoundSwapsTheIcon()
+    public void FavoriteOpensItsPageAndSoundSwitchesTheHopSoundAndIcon()
     {
         EnterRun("HopIn");
         Assert.Equal("IconSoundOn", Find("BtnSound").GetComponent<Image>().sprite.name);
         Do("click BtnSound");
         Assert.Equal("IconSoundOff", Find("BtnSound").GetComponent<Image>().sprite.name);
+        Assert.DoesNotContain("sound: soundHop", Told("key Space"));
+        Do("click BtnSound");
+        Assert.Equal("IconSoundOn", Find("BtnSound").GetComponent<Image>().sprite.name);
+        Assert.Contains("sound: soundHop", Told("key Space"));
         Do("contact Player CameraEdge");
         Assert.Contains("url: https://studio.example/favorite", Told("click BtnFavorite"));
     }

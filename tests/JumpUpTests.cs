@@ -225,13 +225,16 @@ public class JumpUpTests : GameTest
     }
 
     [Fact]
-    public void MoveYGoesBetweenItsStartAndItsEndLimit()
+    public void MoveYGoesOnBetweenItsStartAndItsEndLimitBelow()
     {
         EnterStage("JumpUp");
         var enemy = ActiveBlocks[0].Find("EnemyY");
-        var heights = Sample(300, () => enemy.localPosition.y);
-        Assert.InRange(heights.Min(), -1.2f, -0.8f);
-        Assert.InRange(heights.Max(), 0.8f, 1.2f);
+        var heights = Sample(600, () => enemy.localPosition.y);
+        foreach (var half in new[] { heights.Take(300), heights.Skip(300) })
+        {
+            Assert.InRange(half.Min(), -1.2f, -0.8f);
+            Assert.InRange(half.Max(), 0.8f, 1.2f);
+        }
     }
 
     [Fact]

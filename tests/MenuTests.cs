@@ -33,8 +33,10 @@ public class MenuTests : GameTest
         Assert.Equal("bgm_mainmenu", Music.clip.name);
     }
 
-    [Fact]
-    public void SoundOffHidesIconSavesItAndKeepsEveryScreenSilent()
+    [Theory]
+    [InlineData("HopIn")]
+    [InlineData("JumpUp")]
+    public void SoundOffHidesIconSavesItAndKeepsEveryScreenAndTheFirstGameSilent(string game)
     {
         Launch();
         Do("click BtnSound");
@@ -42,9 +44,13 @@ public class MenuTests : GameTest
         Assert.False(PlayerPrefsX.GetBool("IsSoundOn", true));
         Assert.False(Music.isPlaying);
         int mark = Mark();
-        Do("click BtnTip", "click BtnBack", "click BtnStageSelect", "click BtnBack");
-        StartRun();
-        Assert.DoesNotContain(Since(mark), l => l.StartsWith("sound: bgm"));
+        Do("click BtnTip", "click BtnBack", "click BtnStageSelect", "click BtnBack", "click BtnPlay", "wait 1");
+        PlayerPrefs.SetInt(Game.SAVE_GAMETIPSTAGEINDEX, game == "HopIn" ? 0 : 1);
+        Do("click BtnGo", "key Space", "wait 0.5");
+        Assert.Equal(game, Scene);
+        Lose();
+        Assert.Equal(new[] { "sound: audio_knife" }, Since(mark).Where(l => l.StartsWith("sound")));
+        Assert.False(PlayerPrefsX.GetBool("IsSoundOn", true));
         Assert.False(Music.isPlaying);
     }
 
@@ -348,6 +354,8 @@ public class MenuTests : GameTest
         Do("click BtnRetry");
         Assert.Equal("HopIn", Scene);
         Assert.Equal(10, Pref(Game.SAVE_HEARTVALUE));
+        Assert.Equal("bgm_gameplay", Music.clip.name);
+        Assert.True(Music.isPlaying);
         Lose();
         Do("click BtnGameList");
         Assert.Equal("StageSelect", Scene);
@@ -369,10 +377,10 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void UnpaidPurchasesChangeNothingAndPaidOnesAreConsumedForAHundred()
+    public void UnpaidPurchasesChangeNothingAndPaidOnesAreConsumedForAHundredShownAfterOtherScreens()
     {
         Launch();
-        Do("click BtnCharge", "click BtnDiaCharge");
+        Do("click BtnStageSelect", "click BtnBack", "click BtnCharge", "click BtnDiaCharge");
         Assert.Equal("10", TextOf("HeartValue"));
         Assert.Equal("0", TextOf("DiaValue"));
         AndroidInAppPurchaseManager.Instance.AcceptNextPayment(MainMenuPurchase.COINS_ITEM_HEART);

@@ -14,6 +14,9 @@ public class RunFloorAndZeroTests : GameTest
             var player = Engine.Asset(() => new GameObject("RunPlayer"));
             new GameObject("GameManager").AddComponent<RunFloorGameManager>();
             floors = new Floor[2];
+            var controller = new GameObject("FloorController").AddComponent<FloorController>();
+            controller.traps = traps;
+            controller.floors = floors;
             for (int i = 0; i < 2; i++)
             {
                 var f = new GameObject("Floor" + (i + 1));
@@ -23,9 +26,6 @@ public class RunFloorAndZeroTests : GameTest
                 floors[i].cover = new GameObject("Cover" + (i + 1));
                 floors[i].dia = new GameObject("Dia" + (i + 1));
             }
-            var controller = new GameObject("FloorController").AddComponent<FloorController>();
-            controller.traps = traps;
-            controller.floors = floors;
         });
     }
 

@@ -70,14 +70,11 @@ namespace HopIn
             MenuManager.OnRestart -= audioManager.ReloadPlayerAudio;
             MenuManager.OnRestart -= parallax.ChangeRigid;
 
-            // This must give the same answer as the check in OnEnable. If the selected character
-            // changes while enabled, the eye handlers are left attached.
-            if (PlayerPrefs.GetString(gameManager.strSelectedCharacter).Contains("MovedEye"))
-            {
-                MovePlayer.OnGameOver -= charCtrl.EyeDeactive;
-                MovePlayer.OnEyeInCircle -= charCtrl.EyeInCenter;
-                MenuManager.OnRestart -= charCtrl.EyeSetUpInitProperties;
-            }
+            // Removing a handler that is not attached does nothing, so the eye handlers are
+            // removed whatever character is chosen now.
+            MovePlayer.OnGameOver -= charCtrl.EyeDeactive;
+            MovePlayer.OnEyeInCircle -= charCtrl.EyeInCenter;
+            MenuManager.OnRestart -= charCtrl.EyeSetUpInitProperties;
         }
 
     }

@@ -52,11 +52,11 @@ namespace HopIn
             AcornQty = PlayerPrefs.GetInt(strAcorn);
 
             // A missing key reads as 0, so this branch runs only on the first launch. It turns
-            // sound on by default.
+            // sound on by default, unless a choice was already saved.
             if (PlayerPrefs.GetInt(strSessionCount) == 0)
             {
                 PlayerPrefs.SetInt(strSessionCount, PlayerPrefs.GetInt(strSessionCount) + 1);
-                PlayerPrefsX.SetBool(strIsSoundOn, true);
+                PlayerPrefsX.SetBool(strIsSoundOn, PlayerPrefsX.GetBool(strIsSoundOn, true));
             }
         }
 

@@ -291,8 +291,7 @@ namespace HopIn
         /// </summary>
         public void BtnSound()
         {
-            // Shows the opposite of the stored sound flag. The flag itself is not written in this
-            // method.
+            // Shows the opposite of the stored sound flag, then switches the flag to match.
             if (PlayerPrefsX.GetBool(gameManager.strIsSoundOn)) //if sound is on
             {
                 imgSound.sprite = iconSoundOff; //sprite for off
@@ -301,6 +300,7 @@ namespace HopIn
             {
                 imgSound.sprite = iconSoundOn;  //else sprite for on
             }
+            PlayerPrefsX.SetBool(gameManager.strIsSoundOn, !PlayerPrefsX.GetBool(gameManager.strIsSoundOn));
         }
 
         /// <summary>

@@ -54,11 +54,11 @@ namespace JumpUp
 		public override void Awake ()
 		{
 			// Runs only while the session count is still zero, so sound is switched on once, on
-			// the first launch.
+			// the first launch, unless a choice was already saved.
 			if (PlayerPrefs.GetInt (SessionCount_PREFS) == 0)
 			{
 				PlayerPrefs.SetInt (SessionCount_PREFS, PlayerPrefs.GetInt (SessionCount_PREFS) + 1);
-				PlayerPrefsX.SetBool( IS_SOUND_ON__PREFS, true);
+				PlayerPrefsX.SetBool( IS_SOUND_ON__PREFS, PlayerPrefsX.GetBool (IS_SOUND_ON__PREFS, true));
 			}
 			// Replaces the prefab reference with the scene instance, so later uses hit the spawned
 			// particle system.

@@ -42,6 +42,8 @@ namespace UnityEngine
             Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
     }
 
+    public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -68,6 +70,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             if (activeSelfValue == value) return;
             bool was = activeInHierarchy;
             activeSelfValue = value;

@@ -31,6 +31,12 @@ public abstract class GameTest : IDisposable
     protected void EnterRun(string game)
     {
         Launch();
+        Draw(game);
+    }
+
+    /// <summary>Play on the main menu, then Go on the tip of the given game (HopIn or JumpUp).</summary>
+    protected static void Draw(string game)
+    {
         Do("click BtnPlay", "wait 1");
         PlayerPrefs.SetInt(MainMenuGameManager.SAVE_GAMETIPSTAGEINDEX, game == "HopIn" ? 0 : 1);
         Do("click BtnGo");

@@ -44,10 +44,9 @@ public class MenuTests : GameTest
         Assert.False(PlayerPrefsX.GetBool("IsSoundOn", true));
         Assert.False(Music.isPlaying);
         int mark = Mark();
-        Do("click BtnTip", "click BtnBack", "click BtnStageSelect", "click BtnBack", "click BtnPlay", "wait 1");
-        PlayerPrefs.SetInt(Game.SAVE_GAMETIPSTAGEINDEX, game == "HopIn" ? 0 : 1);
-        Do("click BtnGo", "key Space", "wait 0.5");
-        Assert.Equal(game, Scene);
+        Do("click BtnTip", "click BtnBack", "click BtnStageSelect", "click BtnBack");
+        Draw(game);
+        Do("key Space", "wait 0.5");
         Lose();
         Assert.Equal(new[] { "sound: audio_knife" }, Since(mark).Where(l => l.StartsWith("sound")));
         Assert.False(PlayerPrefsX.GetBool("IsSoundOn", true));

@@ -16,7 +16,7 @@ public class CLCircleController : MonoBehaviour {
     public float Radius {
         get { return spriteRenderer.bounds.extents.x; }
         set {
-            var scale = value / Radius;
+            var scale = value / Radius * transform.localScale.x;
             transform.localScale = new Vector3(scale, scale, 1);
         }
     }

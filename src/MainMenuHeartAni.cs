@@ -36,6 +36,7 @@ public class MainMenuHeartAni : MonoBehaviour
 
 			// Puts the object back where it started before the next showing.
 			transform.localPosition = orgPos;
+			return;
 		}
 
 		Color color = textMinusOne.color;

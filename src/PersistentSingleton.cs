@@ -27,6 +27,6 @@ public class PersistentSingleton<T> : MonoBehaviour where T : Component
     {
         if (_instance == null)
             _instance = this as T;
-        else DestroyImmediate(gameObject);
+        else if (_instance != this) DestroyImmediate(gameObject);
     }
 }

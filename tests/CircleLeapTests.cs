@@ -90,6 +90,8 @@ public class CircleLeapTests : GameTest
         circle.Radius = 3f;
         Assert.Equal(new Vector3(3, 3, 1), circle.transform.localScale);
         Assert.Equal(3f, circle.Radius, 3);
+        circle.Radius = 1.5f;
+        Assert.Equal(1.5f, circle.Radius, 3);
     }
 
     [Theory]

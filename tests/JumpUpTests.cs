@@ -262,6 +262,12 @@ public class JumpUpTests : GameTest
         Do("wait 1");
         Assert.Equal(1f, around.localPosition.magnitude, 2);
         Assert.InRange(around.localPosition.y, 0.9f, 1f);
+        var loop = new GameObject("Loop").AddComponent<MoveByPath>();
+        loop.isClosedLoop = true;
+        foreach (var (x, y) in new[] { (0f, 0f), (2f, 0f), (2f, 2f) })
+            loop.points1List.Add(new GameObject("Point") { transform = { position = new Vector3(x, y, 0) } });
+        Do("wait 1.2");
+        Assert.Equal(0f, Sample(60, () => loop.transform.position.magnitude).Min(), 2);
     }
 
     [Fact]
@@ -310,7 +316,10 @@ public class JumpUpTests : GameTest
         EnterStage("JumpUp");
         var menu = JumpUp.MenuManager.Instance;
         Do("contact Player Coin1", "contact Player EnemyX");
+        float cameraY = Camera.position.y;
+        Player.transform.position = new Vector3(0, cameraY + 20f, 0);
         menu.OnReviveCall();
+        Assert.Equal(cameraY, Camera.position.y);
         Assert.False(Manager.IsGameOver);
         Assert.True(Player.GetComponent<CircleCollider2D>().enabled);
         int mark = Mark();

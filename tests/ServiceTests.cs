@@ -34,7 +34,7 @@ public class ServiceTests : GameTest
     public void PersistentSingletonFindsTheOneCreatesAHiddenOneAndASecondDestroysItself()
     {
         Probe first = null;
-        Play(() => first = new GameObject("Probe").AddComponent<Probe>());
+        Play(() => { first = new GameObject("Probe").AddComponent<Probe>(); Assert.Same(first, Probe.Instance); });
         Assert.Same(first, Probe.Instance);
         var second = new GameObject("Second").AddComponent<Probe>();
         Assert.False(second);

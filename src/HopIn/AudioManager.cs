@@ -115,10 +115,7 @@ namespace HopIn
         /// </summary>
         public void ReloadPlayerAudio()
         {
-            if (PlayerPrefsX.GetBool("IsSoundOn", true))
-            {
-                playerAudio = gameManager.Player.GetComponent<AudioSource>();
-            }
+            playerAudio = gameManager.Player.GetComponent<AudioSource>();
         }
 
     }

@@ -213,7 +213,7 @@ namespace JumpUp
 		private void ShowBtnVideReward(){
 			Debug.Log("<color=green>Video Ad is loaded :</color> ");
 			menuManager.btnVideoReward.SetActive(true);
-			menuManager.AddedScore = menuManager.coinsRewardVideoAd[UnityEngine.Random.Range(0,menuManager.coinsRewardVideoAd.Count -1)];
+			menuManager.AddedScore = menuManager.coinsRewardVideoAd[UnityEngine.Random.Range(0,menuManager.coinsRewardVideoAd.Count)];
 			txtCompRewardCoinsInBtn.text = "+" +  menuManager.AddedScore;
 		}
 		///разлочка и запись name в PrefsKey для панели

@@ -82,9 +82,9 @@ namespace JumpUp
 						targetWayPoint = points1List [currentWayPoint];
 					}
 					MoveClosedLoop ();
-					// Resets to the first point as soon as the last point becomes current, before
-					// the object reaches it.
-					if (currentWayPoint == points1List.Count - 1)
+					// Resets to the first point once the last point is reached and the target has
+					// wrapped to the first point.
+					if (currentWayPoint == points1List.Count)
 					{
 						currentWayPoint = 0;
 					}
@@ -129,9 +129,9 @@ namespace JumpUp
 				if (transform.position.y == targetWayPoint.transform.position.y)
 				{
 					currentWayPoint ++;
-					// Not bounds checked; Update resets the index at the last point so this stays
-					// in range.
-					targetWayPoint = points1List [currentWayPoint];
+					// Past the last point the target wraps to the first; Update then resets the
+					// index.
+					targetWayPoint = points1List [currentWayPoint % points1List.Count];
 				}
 			}
 		}

@@ -85,8 +85,9 @@ namespace JumpUp
 				}
 			}
 
-			// If no block remains, this stays at float.MaxValue and the camera is moved to that
-			// height.
+			// If no block remains, the camera and the obstacle line stay where they are.
+			if (blocksActive.Count == 0)
+				return;
 			float lowestPositionBlock = float.MaxValue;
 			for (int i = 0; i < blocksActive.Count; i++) {
 				if (blocksActive [i].position.y < lowestPositionBlock)

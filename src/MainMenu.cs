@@ -69,16 +69,16 @@ public class MainMenu : MonoBehaviour {
         // These objects survive scene loads, so they are created only when no instance exists yet;
         // otherwise returning to the menu would make copies.
         if (MainMenuBGMControll.Instance == null) {
-            GameObject bgm = (GameObject)Instantiate(bgmControll.gameObject);
-            DontDestroyOnLoad((GameObject)bgm);
+            GameObject bgm = Instantiate(bgmControll.gameObject);
+            DontDestroyOnLoad(bgm);
         }
         if(MainMenuJsonManager.Instance == null) {
-            GameObject jsonManager = (GameObject)Instantiate(this.jsonManager.gameObject);
-            DontDestroyOnLoad((GameObject)jsonManager);
+            GameObject jsonManager = Instantiate(this.jsonManager.gameObject);
+            DontDestroyOnLoad(jsonManager);
         }
         if(MainMenuPurchase.Instance == null) {
-            GameObject purchase = (GameObject)Instantiate(this.purchase.gameObject);
-            DontDestroyOnLoad((GameObject)purchase);
+            GameObject purchase = Instantiate(this.purchase.gameObject);
+            DontDestroyOnLoad(purchase);
         }
         // The purchase object is told about this menu's text fields on every visit, as the other
         // screens point it at their own.
@@ -112,7 +112,7 @@ public class MainMenu : MonoBehaviour {
         // timestamp saved the elapsed time is huge, so a refill happens at once.
         int nStayTime = 180 - (nUnixTime - PlayerPrefs.GetInt(MainMenuGameManager.SAVE_LASTHEARTUSETIME, 0));
         if (nStayTime <= 0) {
-            PlayerPrefs.SetInt(MainMenuGameManager.SAVE_LASTHEARTUSETIME, (int)nUnixTime);
+            PlayerPrefs.SetInt(MainMenuGameManager.SAVE_LASTHEARTUSETIME, nUnixTime);
             nStayTime = 0;
             heartTime.text = "";
             nHeartValue += 5;

@@ -94,7 +94,7 @@ public class MainMenuGameOver : MonoBehaviour {
         int nUnixTime = (int)ts.TotalSeconds;
         int nStayTime = 180 - (nUnixTime - PlayerPrefs.GetInt(MainMenuGameManager.SAVE_LASTHEARTUSETIME, 0));
         if (nStayTime <= 0) {
-            PlayerPrefs.SetInt(MainMenuGameManager.SAVE_LASTHEARTUSETIME, (int)nUnixTime);
+            PlayerPrefs.SetInt(MainMenuGameManager.SAVE_LASTHEARTUSETIME, nUnixTime);
             nStayTime = 0;
             heartTime.text = "";
             nHeartValue += 5;

@@ -51,11 +51,11 @@ public class Tesla : MonoBehaviour
 			if(gun)
 			{
 				// Step between points. The bolt starts at gun when set, otherwise at this object.
-				vMove = (target - gun.transform.position) / ((float)sectionsPerBranch);
+				vMove = (target - gun.transform.position) / sectionsPerBranch;
 			}
 			else
 			{
-				vMove = (target - transform.position) /((float)sectionsPerBranch);//표시 할 섹션의 갯수로 나누어 지그재그 포지션을 구한다.
+				vMove = (target - transform.position) /sectionsPerBranch;//표시 할 섹션의 갯수로 나누어 지그재그 포지션을 구한다.
 			}
 			#endregion
 
@@ -107,7 +107,7 @@ public class Tesla : MonoBehaviour
 
 		// The integer Random.Range excludes its maximum, so the index stays inside explosion,
 		// which must not be empty. An explosion spawns at the target every frame.
-		int rnd = (int)(Mathf.Round(Random.Range(0, explosion.Length))); 
+		int rnd = Random.Range(0, explosion.Length);
 		Instantiate(explosion[rnd], target, transform.rotation);
 
 		// dLife first rises to lifeAfterOff as a fade in, then life counts down, then dLife falls

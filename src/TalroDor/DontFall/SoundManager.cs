@@ -19,7 +19,7 @@ namespace TalroDor.DontFall {
 			if (PlayerPrefsX.GetBool ("IsSoundOn", true) == false) {
 				return;
 			}
-			audioSource.pitch = Mathf.Pow(scale, (float)point);
+			audioSource.pitch = Mathf.Pow(scale, point);
 			audioSource.PlayOneShot (audioClipPoint);
 		}
 

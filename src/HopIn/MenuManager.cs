@@ -514,9 +514,8 @@ namespace HopIn
                 // if ads are ready and the random number equals 2 then show Add button
                 btnVideoAdd.SetActive(true);
                 //Random acorns(size of the array) according to configurations
-                int SizeAccornArray = Random.Range(0, acornsAfterVideoAd.Count);
                 // Random.Range(0, Count) is always a valid index of the list set in the scene.
-                AccornsToAdd = acornsAfterVideoAd[SizeAccornArray];
+                AccornsToAdd = acornsAfterVideoAd[Random.Range(0, acornsAfterVideoAd.Count)];
             }
             else
             {

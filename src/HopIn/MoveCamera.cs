@@ -34,7 +34,7 @@ namespace HopIn
             if (gameManager.Player == null)
             {
                 // Disabling the component stops LateUpdate, which reads Player every frame.
-                GetComponent<MoveCamera>().enabled = false;
+                enabled = false;
                 return;
             }
             orgPos = transform.position;

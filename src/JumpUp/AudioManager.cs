@@ -71,7 +71,7 @@ namespace JumpUp
 				// 2.25 gives 0.5, 4.5 gives 0.
 				float ratio = delta/4.5f;
 				if(objAudio.enabled) 
-					objAudio.volume = 1.0f - ratio*1.0f;
+					objAudio.volume = 1.0f - ratio;
 			}
 			// Game over and pause are checked after the fade, so they always leave the volume at
 			// 0.

@@ -41,7 +41,7 @@ namespace JumpUp
 						// Aims one unit above the current camera height, e.g. camera at 10 chases
 						// 11.
 						nextScore = this.transform.position.y + 1.0f;
-						UnityEngine.Vector3 newTarget = new UnityEngine.Vector3(0f, nextScore*1.0f, transform.position.z);
+						UnityEngine.Vector3 newTarget = new UnityEngine.Vector3(0f, nextScore, transform.position.z);
 						transform.position = new UnityEngine.Vector3(transform.position.x, 
 							UnityEngine.Mathf.SmoothDamp(transform.position.y, newTarget.y, ref velocity.y, smoothTimeCameraInGame), transform.position.z);
 					}

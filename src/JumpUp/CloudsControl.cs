@@ -35,10 +35,8 @@ namespace JumpUp
 		public void Start () {
 			lineCloudCollide.position = new UnityEngine.Vector3(0.0f, PersistentSingleton<GameManager>.Instance.MainCamera.position.y + yLineCollideShift, lineCloudCollide.position.z);
 			
-			float temp;
-			temp = PersistentSingleton<GameManager>.Instance.Player.position.y + deltaClouds;
 			cloudsContainer.position = new UnityEngine.Vector3(cloudsContainer.position.x,  
-		                                                          temp, cloudsContainer.position.z);
+		                                                          PersistentSingleton<GameManager>.Instance.Player.position.y + deltaClouds, cloudsContainer.position.z);
 			for (int i = 0;  i < cloudsList.Count; i++) {
 				cloudsList[i].localPosition = cloudsInitPos[i];
 			}
@@ -63,8 +61,7 @@ namespace JumpUp
 			}
 			// The lowest cloud moves one cloud height above the highest, e.g. top at 12 with
 			// height 4 puts it at 16.
-			float temp = top.position.y + cloudHight;
-			bottom.position = new UnityEngine.Vector3(bottom.position.x, temp , bottom.position.z);
+			bottom.position = new UnityEngine.Vector3(bottom.position.x, top.position.y + cloudHight, bottom.position.z);
 		}
 		/// <summary>
 		/// Передвижение линии collider облака в update
@@ -72,8 +69,7 @@ namespace JumpUp
 		public void LineCloudMove() {
 			// Each call raises the line by yLineCollideShift from where it is now, e.g. 3 then 6,
 			// and resets x to 0.
-			float temp = lineCloudCollide.position.y + yLineCollideShift;
-			lineCloudCollide.position = new UnityEngine.Vector3(0f, temp, lineCloudCollide.position.z);
+			lineCloudCollide.position = new UnityEngine.Vector3(0f, lineCloudCollide.position.y + yLineCollideShift, lineCloudCollide.position.z);
 		}
 	}
 	

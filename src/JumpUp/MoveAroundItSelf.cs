@@ -28,7 +28,7 @@ namespace JumpUp
 		{
 			if (audioSource != null)
 				PersistentSingleton<AudioManager>.Instance.PlayMoveObj (audioSource, transform);
-			gameObject.GetComponent<Transform> ().RotateAround (moveAround.transform.position, axis, angle * Time.deltaTime / time);
+			transform.RotateAround (moveAround.transform.position, axis, angle * Time.deltaTime / time);
 		}
 
 	}

@@ -31,7 +31,7 @@ namespace JumpUp
 		{
 			// Pooled blocks are only shown while this component is enabled, so the pool object is
 			// hidden otherwise.
-			if (!GetComponent<ObstaclesControl> ().enabled)
+			if (!enabled)
 				poolObj.SetActive (false);
 			
 			gameManager = GameManager.Instance;
@@ -262,8 +262,7 @@ namespace JumpUp
 		public void LineObstaclesMove ()
 		{
 			// Moves the line up by the same shift once more, relative to its current position.
-			float offsetY = lineObstaclesCollide.position.y + yLineCollideShift;
-			lineObstaclesCollide.position = new Vector3 (0, offsetY, lineObstaclesCollide.position.z);
+			lineObstaclesCollide.position = new Vector3 (0, lineObstaclesCollide.position.y + yLineCollideShift, lineObstaclesCollide.position.z);
 		}
 	}
 }

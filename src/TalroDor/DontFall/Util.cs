@@ -16,9 +16,7 @@ namespace TalroDor.DontFall
 		public static int GetRandomNumber(int minimum, int maximum)
 		{
 			// maximum is exclusive.
-			int randomNumber = random.Next(minimum, maximum);
-			
-			return randomNumber;
+			return random.Next(minimum, maximum);
 		}
 
 		public static void SetLastScore(int score)

@@ -24,8 +24,8 @@ public class PlayserviceSupport : MonoBehaviour
 		SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById(strLeaderBoardID, nScore);
 	}
 
-	public void SubmitScore(string _strLeaderBoardIDint, int nScore)
+	public void SubmitScore(string _strLeaderBoardID, int nScore)
 	{
-		SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById(_strLeaderBoardIDint, nScore);
+		SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById(_strLeaderBoardID, nScore);
 	}
 }

@@ -14,7 +14,7 @@ public class gemHover : MonoBehaviour {
 	void Update () {
 				Vector3 pos = transform.position;
 				// Bobs within 0.1 of startY, one full cycle about every 3.14 seconds.
-				pos = new Vector3 (pos.x, startY + Mathf.Sin (Time.time * speed) * 0.1f, pos.z);
+				pos = new Vector3 (pos.x, startY + Mathf.Sin (Time.time * speed) * hover, pos.z);
 				transform.position = pos;
 	}
 }

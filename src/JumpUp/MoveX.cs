@@ -31,10 +31,10 @@ namespace JumpUp
 			
 			// A parent whose name contains EnemyXHeliCopter is moved as a whole; there must always
 			// be a parent.
-			Transform moddChild = this.transform.parent;
-			if (moddChild.name.Contains ("EnemyXHeliCopter"))
+			Transform parent = this.transform.parent;
+			if (parent.name.Contains ("EnemyXHeliCopter"))
 			{
-				movedObj = moddChild;
+				movedObj = parent;
 				movedObj.eulerAngles = Vector3.zero;
 			} else
 			{

@@ -32,7 +32,7 @@ public class Floor : MonoBehaviour
 		}
 
 		cover.SetActive (false);
-		trap = Instantiate(traps[Random.Range(0, rangeNumber)], transform.position, Quaternion.identity) as GameObject;
+		trap = Instantiate(traps[Random.Range(0, rangeNumber)], transform.position, Quaternion.identity);
        
 		// The player appears at a random side, x -4.7 or 4.7.
 		Instantiate(player, new Vector3(xPos[Random.Range(0, xPos.Length)], yPos, 0), Quaternion.identity);

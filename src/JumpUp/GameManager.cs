@@ -62,7 +62,7 @@ namespace JumpUp
 			}
 			// Replaces the prefab reference with the scene instance, so later uses hit the spawned
 			// particle system.
-			particleCoins = Instantiate(particleCoins, new Vector3(0, 0, 0), Quaternion.identity) as ParticleSystem;
+			particleCoins = Instantiate(particleCoins, new Vector3(0, 0, 0), Quaternion.identity);
 			particleCoins.name = "particlesCoin";
 
 			Materials4Particles = Resources.LoadAll<Material> ("TailsMaterials");
